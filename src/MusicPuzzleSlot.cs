@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class MusicPuzzleSlot : MonoBehaviour
+{
+    public Transform SlotPoint;
+    public MusicPuzzleBox Box;
+
+	// Use this for initialization
+	private void Start ()
+    {
+
+	}
+
+    public void Insert(MusicPuzzleBox _musicPuzzleBox)
+    {
+        _musicPuzzleBox.CurrentSlot = this;
+        Box = _musicPuzzleBox;
+        _musicPuzzleBox.transform.position = SlotPoint.transform.position;
+        _musicPuzzleBox.transform.rotation = SlotPoint.transform.rotation;
+    }
+
+    public void Eject()
+    {
+        Box.ResetTransform();
+        Box.CurrentSlot = null;
+        Box = null;
+    }
+}
