@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GuiCeremony : MonoBehaviour
+{
+    public float RotatorMultiplier = 1f;
+}
