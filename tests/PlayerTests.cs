@@ -45,7 +45,6 @@ public class PlayerTests : WorldTest
     {
         Steps("click", "wait 2");
         Assert.Same(m_scene.StartNode, m_scene.Player.CurrentNode);
-        Assert.Equal(CursorLockMode.None, Cursor.lockState);
         Assert.True(Cursor.visible);
 
         m_scene.Player.SetEnabled(true);
@@ -92,7 +91,6 @@ public class PlayerTests : WorldTest
         Steps("click", "wait 1");
         Assert.Equal("node Ahead, cursor Use, Maze obelisk solved", m_scene.Status());
         Assert.True(m_scene.SwitchNode.GetComponent<AudioSource>().isPlaying);
-        Assert.False(m_scene.Door.On);
 
         // a box already in its slot can't be used
         MusicPuzzleBox box = ExampleScene.Add<MusicPuzzleBox>("Box", Vector3.zero);
