@@ -17,7 +17,7 @@ public abstract class WorldTest
     }
 }
 
-// Jobs 1 to 3: start, look and move, use; through PlayerMovement on the example's scene.
+// The start, looking and moving between nodes, and using things; through PlayerMovement on the example's scene.
 public class PlayerTests : WorldTest
 {
     private readonly ExampleScene m_scene;

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5 to 8: the laser, mirror, lights-out and maze puzzles, used through Interact as a node does.
+// The laser, mirror, lights-out and maze puzzles, used through Interact as a node does.
 public class PuzzleTests : WorldTest
 {
     private static MirrorPuzzleMirrorComponent Mirror(Vector3 _position, float _standAngle)

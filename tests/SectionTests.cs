@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 4 and 9 to 13: the solved ceremony, the music, power and ring puzzles, the main theme and the water.
+// The solved ceremony, the music, power and ring puzzles, the main theme and the water.
 public class SectionTests : WorldTest
 {
     [Fact]
