@@ -24,8 +24,7 @@ public class MirrorPuzzlePetals : InteractableThing
         {
             m_scaleAnim += Time.deltaTime * .5f;
             float elasticEase = Mathf.Clamp01((float)ElasticEaseOut(m_scaleAnim, 0, 1, 1));
-            Vector3 theScaleInQuestion = Vector3.Lerp(Vector3.zero, m_fullScale, elasticEase);
-            transform.localScale = theScaleInQuestion;
+            transform.localScale = Vector3.Lerp(Vector3.zero, m_fullScale, elasticEase);
         }
     }
 

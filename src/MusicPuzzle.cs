@@ -50,8 +50,7 @@ public class MusicPuzzle : MonoBehaviour
 
             if(m_currentPlaySlot < Slots.Count)
             {
-                AudioClip clipToPLay = Slots[m_currentPlaySlot].Box.ClipToPlay;
-                Source.PlayOneShot(clipToPLay);
+                Source.PlayOneShot(Slots[m_currentPlaySlot].Box.ClipToPlay);
             
                 m_timeToNextPlaySlot = 2.6f;
                 m_currentPlaySlot++;

@@ -15,8 +15,8 @@ public class MusicPuzzleSlot : MonoBehaviour
     {
         _musicPuzzleBox.CurrentSlot = this;
         Box = _musicPuzzleBox;
-        _musicPuzzleBox.transform.position = SlotPoint.transform.position;
-        _musicPuzzleBox.transform.rotation = SlotPoint.transform.rotation;
+        _musicPuzzleBox.transform.position = SlotPoint.position;
+        _musicPuzzleBox.transform.rotation = SlotPoint.rotation;
     }
 
     public void Eject()

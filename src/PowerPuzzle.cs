@@ -35,7 +35,7 @@ public class PowerPuzzle : MonoBehaviour
 	// Update is called once per frame
 	private void Update ()
     {
-        float param = Mathf.Clamp01((float)CurrentVoltage / (float)(TargetVoltage));
+        float param = Mathf.Clamp01((float)CurrentVoltage / TargetVoltage);
         m_lerpedParam = Mathf.SmoothDamp(m_lerpedParam, param, ref m_lerpVelocity, 0.2f);
 
         OrbAudio.enabled = m_lerpedParam > 0f;

@@ -28,8 +28,7 @@ public class RingPuzzleWheel : InteractableThing
 
     public override bool CanInteract()
     {
-        bool closeToAngle = Mathf.Abs(Mathf.DeltaAngle(m_currentRotation, m_targetRotation)) < 5f;
-        return closeToAngle;
+        return Mathf.Abs(Mathf.DeltaAngle(m_currentRotation, m_targetRotation)) < 5f;
     }
 
     public override void Interact()
