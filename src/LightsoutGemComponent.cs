@@ -9,7 +9,7 @@ public class LightsoutGemComponent : InteractableThing
 
     private MeshRenderer m_meshRenderer;
 
-    private Vector3 m_forward;
+    private Vector3 m_right;
     private Vector3 m_up;
 
     private float m_wobbleTimer;
@@ -21,7 +21,7 @@ public class LightsoutGemComponent : InteractableThing
     
     private void Awake()
     {
-        m_forward = transform.right;
+        m_right = transform.right;
         m_up = transform.up;
         m_rootPos = transform.position;
         m_audioSource = GetComponent<AudioSource>();
@@ -61,8 +61,8 @@ public class LightsoutGemComponent : InteractableThing
 
     private void EmitRays()
     {
-        EmitRay(m_forward);
-        EmitRay(-m_forward);
+        EmitRay(m_right);
+        EmitRay(-m_right);
         EmitRay(m_up);
         EmitRay(-m_up);
     }
